@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+public partial class st_missionTable
+{
+	public Dictionary<int, st_mission> VALUE;
+	
+	public static st_missionTable I
+	{
+		// Created on first access. VALUE is not filled here, so it must be loaded before any
+		// lookup.
+		get
+		{
+			if (instance == null)
+			{
+				instance = new st_missionTable();
+			}
+			return instance;
+		}
+	}
+
+	/// <summary>
+	/// Returns null when the id is not in the table, so callers must check before using the result.
+	/// </summary>
+	public static st_mission getst_missionByID(int id) 
+	{
+		if (!I.VALUE.ContainsKey(id))
+				{
+						return null;
+				}
+        return I.VALUE[id];
+    }
+}
