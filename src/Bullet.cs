@@ -25,8 +25,7 @@ public class Bullet : MonoBehaviour {
     }
 	// Update is called once per frame
 	void Update() {
-        // Translate moves in local space, so the heading follows the bullet's own rotation.
-        this.transform.Translate(velocity * Time.deltaTime);
+        this.transform.Translate(velocity * Time.deltaTime,Space.World);
 		//xoay di neu target
 
 

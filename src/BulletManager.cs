@@ -8,6 +8,7 @@ public enum GunType{
 	DOUBLE= 1,
 	CANON=2,
 	LAZER=3,
+	ROCKET=4,
     END
 }
 public class BulletManager : MonoBehaviour {

@@ -39,6 +39,7 @@ public class EffectManager : MonoBehaviour {
 			go.transform.position = pos;
 		}
 		if(timeout>0){
+			StartCoroutine(autodelete(go,timeout));
 		}
 	}
 	/// <summary>

@@ -8,6 +8,8 @@ public enum EnemyStage{
 	SHOTDONE,
 	MOVE_LEFT,
 	MOVE_RIGHT,
+	RUN_LEFT,
+	RUN_RIGHT,
 	DIE,
 	DESTROY
 }
@@ -185,12 +187,12 @@ public class Enemy : MonoBehaviour {
 	}
 
 	public void ChangeToRunLeft(float time=2){
-		ENEMYSTAGE = EnemyStage.MOVE_LEFT;
+		ENEMYSTAGE = EnemyStage.RUN_LEFT;
 		StartCoroutine(fun_autochangeto_shot(time));
 		ANIM.Play("run_left");
 	}
 	public void ChangeToRunRight(float time=2){
-		ENEMYSTAGE  = EnemyStage.MOVE_RIGHT;
+		ENEMYSTAGE  = EnemyStage.RUN_RIGHT;
 		StartCoroutine(fun_autochangeto_shot(time));
 		ANIM.Play("run_right");
 

@@ -159,9 +159,8 @@ public class EnemyManager : MonoBehaviour {
 				}
 			}
 			break;
-		// Type 3 spawns helicopters and type 4 spawns planes, further out and higher. Type 2 falls
-		// to the default case and spawns nothing.
-		case 3:// trc thc
+		// Type 2 spawns helicopters and type 3 spawns planes, further out and higher.
+		case 2:// trc thc
 			{
 				float bienposrandom = Random.Range(0f,500f);
 				Vector3 vec_base = new Vector3(2000 * Mathf.Cos(bienposrandom), 10, 2000 * Mathf.Sin(bienposrandom));
@@ -173,7 +172,7 @@ public class EnemyManager : MonoBehaviour {
 				}
 			}
 			break;
-		case 4://may bay
+		case 3://may bay
 			{
 				float bienposrandom = Random.Range(0f,500f);
 				Vector3 vec_base = new Vector3(2500 * Mathf.Cos(bienposrandom), 40, 2500 * Mathf.Sin(bienposrandom));

@@ -1,6 +1,19 @@
 using UnityEngine;
 using System.Collections;
 
+public enum GameType{
+	NORMAL,
+	SURVIVAL
+}
+public enum GameControlType{
+	NORMAL,
+	JOYSTICK
+}
+public enum GameStage{
+	PLAYING,
+	ENDGAME
+}
+
 public class GamePlay : MonoBehaviour {
 	public static GamePlay I;
 	/// <summary>

@@ -115,9 +115,8 @@ public class HeloCopter : Enemy {
 		ENEMYSTAGE = EnemyStage.MOVE_LEFT;
 		MOVE_TARGET = 
 			new Vector3 (Random.Range(-2000,2000), transform.localPosition.y, Random.Range(-2000,2000));
-		// Retries until the point is outside NEAR_DISTANCE. The check uses x and y, and y is the
-		// current height, so a high enough helicopter accepts the first draw.
-		while(Mathf.Sqrt(MOVE_TARGET.x * MOVE_TARGET.x + MOVE_TARGET.y * MOVE_TARGET.y) < NEAR_DISTANCE)
+		// Retries until the point is outside NEAR_DISTANCE on the ground plane.
+		while(Mathf.Sqrt(MOVE_TARGET.x * MOVE_TARGET.x + MOVE_TARGET.z * MOVE_TARGET.z) < NEAR_DISTANCE)
 		{
 			MOVE_TARGET = 
 				new Vector3 (Random.Range(-2000,2000), transform.localPosition.y, Random.Range(-2000,2000));

@@ -304,6 +304,7 @@ public class MEControl : MonoBehaviour
 
     public void OnClickRate()
     {
+        TI.ClickRate();
     }
 
     public void OnClickFace()

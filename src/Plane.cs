@@ -60,8 +60,7 @@ public class Plane : Enemy {
 			v.Normalize();
 			v *= 2;
 			transform.Translate(v * Time.deltaTime * ST_ENEMY.move_speed,Space.World);
-			// Arrival test uses x and y, not x and z as the other states do.
-			if(Mathf.Abs(MOVE_TARGET.x - transform.localPosition.x) + Mathf.Abs(MOVE_TARGET.y - transform.localPosition.y) < 100)
+			if(Mathf.Abs(MOVE_TARGET.x - transform.localPosition.x) + Mathf.Abs(MOVE_TARGET.z - transform.localPosition.z) < 100)
 			{
 				// Negating x and z (y is restored) sends the plane to the opposite side for the
 				// next pass.

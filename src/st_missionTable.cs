@@ -5,8 +5,7 @@ public partial class st_missionTable
 	
 	public static st_missionTable I
 	{
-		// Created on first access. VALUE is not filled here, so it must be loaded before any
-		// lookup.
+		// Created on first access; the constructor fills VALUE from the table's text.
 		get
 		{
 			if (instance == null)

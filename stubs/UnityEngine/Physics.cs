@@ -1,0 +1,105 @@
+// Stand-in for Unity's physics (UnityEngine): sphere colliders, the terrain as a ground plane, a falling
+// Rigidbody, layers that ignore each other, and the trigger and collision messages.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		public bool isTrigger;
+	}
+
+	public class SphereCollider : Collider
+	{
+		public float radius = 0.5f;
+	}
+
+	/// <summary>The ground: a plane at its object's height.</summary>
+	public class TerrainCollider : Collider
+	{
+	}
+
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity;
+	}
+
+	public class Collision
+	{
+		public GameObject gameObject;
+	}
+
+	public static class LayerMask
+	{
+		public static int NameToLayer(string layerName) { return System.Array.IndexOf(Engine.Layers, layerName); }
+	}
+
+	public static class Physics
+	{
+		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			var key = (System.Math.Min(layer1, layer2), System.Math.Max(layer1, layer2));
+			if (ignore) ignored.Add(key); else ignored.Remove(key);
+		}
+
+		internal static void Step()
+		{
+			var colliders = Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Collider>().ToList();
+			var ground = colliders.OfType<TerrainCollider>().FirstOrDefault();
+			foreach (var body in colliders.OfType<SphereCollider>())
+			{
+				var rb = body.GetComponent<Rigidbody>();
+				if (rb == null) continue;
+				rb.velocity += gravity * Time.deltaTime;
+				var p = body.transform.position + rb.velocity * Time.deltaTime;
+				if (ground != null && p.y - body.radius < ground.transform.position.y)
+				{
+					p.y = ground.transform.position.y + body.radius;
+					rb.velocity = Vector3.zero;
+				}
+				body.transform.position = p;
+			}
+			var now = new HashSet<(Collider, Collider)>();
+			var started = new List<(Collider, Collider)>();
+			for (int i = 0; i < colliders.Count; i++)
+				for (int j = i + 1; j < colliders.Count; j++)
+				{
+					Collider a = colliders[i], b = colliders[j];
+					if (a.gameObject == b.gameObject || !Touch(a, b)) continue;
+					if (ignored.Contains((System.Math.Min(a.gameObject.layer, b.gameObject.layer), System.Math.Max(a.gameObject.layer, b.gameObject.layer)))) continue;
+					var pair = a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a);
+					now.Add(pair);
+					if (!touching.Contains(pair)) started.Add(pair);
+				}
+			touching = now;
+			foreach (var (a, b) in started)
+			{
+				if (a.destroyed || b.destroyed) continue;
+				if (a.isTrigger || b.isTrigger)
+				{
+					a.gameObject.SendMessage("OnTriggerEnter", b);
+					b.gameObject.SendMessage("OnTriggerEnter", a);
+				}
+				else
+				{
+					a.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = b.gameObject });
+					b.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = a.gameObject });
+				}
+			}
+		}
+
+		static bool Touch(Collider a, Collider b)
+		{
+			if (a is TerrainCollider) (a, b) = (b, a);
+			var s = a as SphereCollider;
+			if (s == null) return false;
+			if (b is TerrainCollider) return s.transform.position.y - s.radius <= b.transform.position.y;
+			return Vector3.Distance(s.transform.position, b.transform.position) <= s.radius + ((SphereCollider)b).radius;
+		}
+	}
+}
