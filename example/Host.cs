@@ -247,7 +247,7 @@ public static class Host
 				me.TEXT_TENLUA.text, me.ROTATION.y, me.ROTATION.x);
 			Enemy[] alive = Engine.FindAll<Enemy>().Where(e => e.ENEMYSTAGE != EnemyStage.DIE).ToArray();
 			text += "\nenemies alive " + alive.Length + (alive.Length == 0 ? "" : ": ") + string.Join(", ", alive.Take(12).Select(e => string.Format("{0} at yaw {1:0} dist {2:0}",
-				e.ENEMYTYPE.ToString().ToLower(), Mathf.Atan2(e.transform.position.x, e.transform.position.z) * Mathf.Rad2Deg,
+				e.ST_ENEMY.prefap, Mathf.Atan2(e.transform.position.x, e.transform.position.z) * Mathf.Rad2Deg,
 				Vector2.Distance(Vector2.zero, new Vector2(e.transform.position.x, e.transform.position.z))))) + (alive.Length > 12 ? ", ..." : "");
 		}
 		TW tw = Engine.Find<TW>();
