@@ -226,7 +226,10 @@ public static class Host
 				return true;
 			default: return false;
 		}
+		string scene = Application.loadedLevelName;
 		Engine.Frame();
+		// A new scene shows once its first frame has run.
+		if (scene != Application.loadedLevelName) Engine.Frame();
 		return true;
 	}
 

@@ -34,7 +34,6 @@ namespace UnityEngine
 
 		/// <summary>The angle between two directions, in degrees.</summary>
 		public static float Angle(Vector3 from, Vector3 to) { return AngleBetween(from, to) * Mathf.Rad2Deg; }
-		public override string ToString() { return string.Format("({0:0.0}, {1:0.0}, {2:0.0})", x, y, z); }
 	}
 
 	public struct Vector2
@@ -44,7 +43,6 @@ namespace UnityEngine
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public float magnitude { get { return Mathf.Sqrt(x * x + y * y); } }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 		public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }

@@ -66,12 +66,14 @@ namespace UnityEngine
 			}
 			var now = new HashSet<(Collider, Collider)>();
 			var started = new List<(Collider, Collider)>();
+			var at = colliders.Select(c => c.transform.position).ToArray();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
 					Collider a = colliders[i], b = colliders[j];
-					if (a.gameObject == b.gameObject || !Touch(a, b)) continue;
-					if (ignored.Contains((System.Math.Min(a.gameObject.layer, b.gameObject.layer), System.Math.Max(a.gameObject.layer, b.gameObject.layer)))) continue;
+					int la = a.gameObject.layer, lb = b.gameObject.layer;
+					if (a.gameObject == b.gameObject || ignored.Contains((System.Math.Min(la, lb), System.Math.Max(la, lb)))) continue;
+					if (!Touch(a, at[i], b, at[j])) continue;
 					var pair = a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a);
 					now.Add(pair);
 					if (!touching.Contains(pair)) started.Add(pair);
@@ -93,13 +95,13 @@ namespace UnityEngine
 			}
 		}
 
-		static bool Touch(Collider a, Collider b)
+		static bool Touch(Collider a, Vector3 pa, Collider b, Vector3 pb)
 		{
-			if (a is TerrainCollider) (a, b) = (b, a);
-			var s = a as SphereCollider;
-			if (s == null) return false;
-			if (b is TerrainCollider) return s.transform.position.y - s.radius <= b.transform.position.y;
-			return Vector3.Distance(s.transform.position, b.transform.position) <= s.radius + ((SphereCollider)b).radius;
+			if (a is TerrainCollider) return b is SphereCollider s && pb.y - s.radius <= pa.y;
+			if (b is TerrainCollider) return Touch(b, pb, a, pa);
+			float r = ((SphereCollider)a).radius + ((SphereCollider)b).radius;
+			Vector3 d = pa - pb;
+			return d.x * d.x + d.y * d.y + d.z * d.z <= r * r;
 		}
 	}
 }
