@@ -40,33 +40,30 @@ public static class Host
 		foreach (st_enemy row in st_enemyTable.I.VALUE.Values)
 		{
 			GameObject go = Make(row.prefap);
-			Enemy enemy;
+			Animator animator = go.AddComponent<Animator>();
 			switch ((EnemyType)row.id)
 			{
 				case EnemyType.SOILDER:
-					enemy = go.AddComponent<Soilder>();
+					go.AddComponent<Soilder>();
+					// The soldier's "shot" animation fires, then picks what to do next.
+					animator.AddClip("shot", 1f, (0.3f, "Shot"), (0.9f, "OnShotDone2"));
 					break;
 				case EnemyType.TANK:
 					Tank tank = go.AddComponent<Tank>();
 					tank.canon = Make("canon", go.transform);
 					tank.nongsung = Make("nongsung", tank.canon.transform);
 					tank.nongsung.transform.localPosition = new Vector3(0, 4, 12);
-					enemy = tank;
 					break;
 				case EnemyType.HELOCOPTER:
 					HeloCopter helo = go.AddComponent<HeloCopter>();
 					helo.nongsung = Make("nongsung", go.transform);
 					helo.chongchong0 = Make("chongchong0", go.transform);
 					helo.chongchong1 = Make("chongchong1", go.transform);
-					enemy = helo;
 					break;
 				default:
-					Plane plane = go.AddComponent<Plane>();
-					plane.nongsung = Make("nongsung", go.transform);
-					enemy = plane;
+					go.AddComponent<Plane>().nongsung = Make("nongsung", go.transform);
 					break;
 			}
-			go.AddComponent<Animator>().AddClip("shot", 1f, (0.3f, "Shot"), (0.9f, "OnShotDone2"));
 			Sphere(go, row.id == (int)EnemyType.TANK ? 10 : 6, false);
 			if (row.id <= (int)EnemyType.TANK) go.AddComponent<Rigidbody>();
 			Engine.AddPrefab("Enemy/" + row.prefap, go);
