@@ -49,7 +49,7 @@ namespace UnityEngine
 
 		internal static void Step()
 		{
-			var colliders = Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Collider>().ToList();
+			var colliders = Engine.FindAll<Collider>();
 			var ground = colliders.OfType<TerrainCollider>().FirstOrDefault();
 			foreach (var body in colliders.OfType<SphereCollider>())
 			{
@@ -67,8 +67,8 @@ namespace UnityEngine
 			var now = new HashSet<(Collider, Collider)>();
 			var started = new List<(Collider, Collider)>();
 			var at = colliders.Select(c => c.transform.position).ToArray();
-			for (int i = 0; i < colliders.Count; i++)
-				for (int j = i + 1; j < colliders.Count; j++)
+			for (int i = 0; i < colliders.Length; i++)
+				for (int j = i + 1; j < colliders.Length; j++)
 				{
 					Collider a = colliders[i], b = colliders[j];
 					int la = a.gameObject.layer, lb = b.gameObject.layer;
