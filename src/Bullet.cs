@@ -36,6 +36,7 @@ public class Bullet : MonoBehaviour {
             // Each frame the heading turns 5% toward the target. The turn rate therefore depends
             // on frame rate, and the path curves rather than snapping.
             DIRECTION = DIRECTION*0.95f + vec_target * 0.05f;
+            DIRECTION.Normalize();
             velocity = DIRECTION * ST_BULLET.speed;
 
 
@@ -83,9 +84,8 @@ public class Bullet : MonoBehaviour {
 
 		//neu co kich no thi tinh tung cai
 				if(ST_BULLET.is_mine==1&&ST_BULLET.explore_size>0){
-					// ChangeToDie removes the enemy from LIST_SOILDER while this loop runs, so the
-					// index can skip the next entry.
-					for (int j = 0; j <  EnemyManager.I.LIST_SOILDER.Count ; j++)
+					// Walks the list backward, as ChangeToDie may remove the enemy from it.
+					for (int j = EnemyManager.I.LIST_SOILDER.Count - 1; j >= 0; j--)
 					{
 						Enemy e1=EnemyManager.I.LIST_SOILDER[j];
 						if(e1!=null){

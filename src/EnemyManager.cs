@@ -106,8 +106,8 @@ public class EnemyManager : MonoBehaviour {
 	}
 	IEnumerator fautoloadwaves;
 	/// <summary>
-	/// Waits the gap between wave times. For w1 and w3 only, it spawns at 0, waits 5, spawns, then
-	/// waits 15-5=10 before flagging the last wave.
+	/// Waits the gap between wave times. For w1 and w3 only, it waits 5, spawns, waits 15-5=10,
+	/// spawns, then flags the last wave.
 	/// </summary>
 	IEnumerator autoloadwaves(){
 
@@ -115,11 +115,9 @@ public class EnemyManager : MonoBehaviour {
 		float last_time=0;
 		for (int i = 0; i < WAVES.Count; i++)
 		{
-			AddWave(WAVES[i]);
-			
-			// The first wave spawns at once, not at its own time_out.
 			yield return new WaitForSeconds(WAVES[i].time_out-last_time);
 			last_time = WAVES[i].time_out;
+			AddWave(WAVES[i]);
 		}
 
 		GamePlay.I.IS_LAST_WAVE = true;

@@ -103,9 +103,10 @@ public class GamePlay : MonoBehaviour {
 						STATIC_MISSION = st_missionTable.getst_missionByID(UnityEngine.Random.Range(10,40));
 						STATIC_MISSION.num_canon = 100;
 						STATIC_MISSION.num_rocket = 20;
+						IS_LAST_WAVE = false;
 			EnemyManager.I.LoadMisssion ();
 						Debug.Log("loading new mission");
-				} else {
+				} else if (GAMESTAGE != GameStage.ENDGAME) {
 
 						Debug.Log ("WIN");
 						GAMESTAGE = GameStage.ENDGAME;

@@ -34,9 +34,10 @@ public abstract class GameTest : IDisposable
 		foreach (string c in commands) Assert.True(Host.Command(c), c);
 	}
 
+	/// <summary>Opens a level and runs until its first wave, at 5 s, is in.</summary>
 	protected static void Play(int level)
 	{
-		Do("play", "level " + level, "wait 0.1");
+		Do("play", "level " + level, "wait 5.1");
 		Assert.Equal("GamePlay", Application.loadedLevelName);
 	}
 

@@ -49,17 +49,19 @@ public class JobTests : GameTest
 	public void MissionWavesSpawnAtTheirTimes()
 	{
 		GamePlay.SCORE = 99;
-		Play(2); // 3 soldiers, 1 tank, 3 soldiers
+		Do("play", "level 2", "wait 4.8"); // 3 soldiers, 1 tank, 3 soldiers at 5, 10 and 15 s
 		Assert.Equal(0, GamePlay.SCORE);
 		Assert.Equal((50, 10), (GamePlay.STATIC_MISSION.num_canon, GamePlay.STATIC_MISSION.num_rocket));
+		Assert.Empty(EnemyManager.I.LIST_SOILDER);
+		Do("wait 0.3");
 		Assert.Equal(3, EnemyManager.I.LIST_SOILDER.Count(e => e is Soilder));
 		Assert.Empty(EnemyManager.I.LIST_TANK);
 		Do("wait 5");
 		Assert.True(EnemyManager.I.LIST_TANK.Single() is Tank);
-		Do("wait 5");
-		Assert.Equal(6, EnemyManager.I.LIST_SOILDER.Count);
+		Assert.Equal(3, EnemyManager.I.LIST_SOILDER.Count);
 		Assert.False(GamePlay.I.IS_LAST_WAVE);
 		Do("wait 5");
+		Assert.Equal(6, EnemyManager.I.LIST_SOILDER.Count);
 		Assert.True(GamePlay.I.IS_LAST_WAVE);
 	}
 
@@ -211,11 +213,18 @@ public class JobTests : GameTest
 	public void SurvivalGoesOnToANewMissionInsteadOfWinning()
 	{
 		Do("survival", "wait 0.1");
-		GamePlay.STATIC_MISSION.num_canon = 0;
-		GamePlay.I.Win();
+		for (int id = 10; id < 40; id++) st_missionTable.getst_missionByID(id).num_canon = 0;
+		GamePlay.STATIC_MISSION = st_missionTable.getst_missionByID(0); // 3 soldiers at 5 s, 3 at 10 s
+		EnemyManager.I.LoadMisssion();
+		Do("wait 10.1");
+		foreach (Enemy e in EnemyManager.I.LIST_SOILDER.ToArray()) e.ChangeToDie();
+		Do("wait 6");
+		Assert.Equal(1, Said("loading new mission"));
 		Assert.False(GamePlay.I.endgame.activeSelf);
 		Assert.Equal(100, GamePlay.STATIC_MISSION.num_canon);
 		Assert.Same(GamePlay.STATIC_MISSION, EnemyManager.ST_MISSION);
+		Do("wait 3");
+		Assert.Equal(1, Said("loading new mission"));
 	}
 
 	[Fact]
