@@ -31,9 +31,9 @@ public class BulletManager : MonoBehaviour {
 	}
     /// <summary>
     /// Player shot. The bullet row is the GunType value. The shot spawns at MEControl's position
-    /// and rotation and homes on nemey if one is given.
+    /// and rotation and homes on enemy if one is given.
     /// </summary>
-    public void AddBulletMe(Vector3 v,GunType guntype,Enemy nemey=null)
+    public void AddBulletMe(Vector3 v,GunType guntype,Enemy enemy=null)
     {
 		st_bullet ST_BULLET=st_bulletTable.getst_bulletByID((int)guntype);
 
@@ -57,7 +57,7 @@ public class BulletManager : MonoBehaviour {
         if (b == null) b = go.AddComponent<Bullet>();
         v.Normalize();
         b.Init((int)guntype,v);
-        b.CURRENT_ENEMY = nemey;
+        b.CURRENT_ENEMY = enemy;
         switch(MEControl.I.GUNTYPE)
         {
             case GunType.NOMRAL:
@@ -105,11 +105,11 @@ public class BulletManager : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Rotates v_input in the XY plane by eulear.z degrees; 57.2958 converts degrees to radians.
+    /// Rotates v_input in the XY plane by euler.z degrees; 57.2958 converts degrees to radians.
     /// The z component is dropped. For example, (1,0,0) at 90 gives about (0,1,0).
     /// </summary>
-    public static Vector3 Xoay2D(Vector3 v_input,Vector3 eulear){
-        float rad = eulear.z / 57.2958f;
+    public static Vector3 Xoay2D(Vector3 v_input,Vector3 euler){
+        float rad = euler.z / 57.2958f;
         return new Vector3(v_input.x * Mathf.Cos(rad) - v_input.y * Mathf.Sin(rad),
                             v_input.x * Mathf.Sin(rad) + v_input.y * Mathf.Cos(rad));
     }

@@ -11,7 +11,7 @@ public class HeloCopter : Enemy {
 	Vector3 v;
 	Vector3 MOVE_TARGET;
 	Vector3 xoaychongchong1, xoaychongchong0;
-	Vector3 LAST_RORATE;
+	Vector3 LAST_ROTATE;
 	void Start () {
 		ENEMYTYPE = EnemyType.HELOCOPTER;
 		
@@ -31,7 +31,7 @@ public class HeloCopter : Enemy {
 		ENEMYSTAGE = EnemyStage.MOVE;
 		// 57.3 converts Atan2 radians to degrees; the 270 offset lines the model's forward axis up
 		// with the target direction.
-		LAST_RORATE = 
+		LAST_ROTATE = 
 			transform.localEulerAngles = 
 				new Vector3 (0, 270 + 57.3f * Mathf.Atan2 (transform.localPosition.x - MOVE_TARGET.x, transform.localPosition.z - MOVE_TARGET.z), 0);
 	gameObject.tag = "Enemy";
@@ -140,10 +140,10 @@ public class HeloCopter : Enemy {
 	{
 		// Exponential smoothing: each tick moves 10% of the way toward the target heading. Angles
 		// are blended linearly, so a wrap past 360 swings the long way round.
-		LAST_RORATE = 
-			LAST_RORATE * 0.9f + 0.1f * new Vector3 (0, 270 + 57.3f * Mathf.Atan2 (transform.localPosition.x - MOVE_TARGET.x, transform.localPosition.z - MOVE_TARGET.z), 0);
+		LAST_ROTATE = 
+			LAST_ROTATE * 0.9f + 0.1f * new Vector3 (0, 270 + 57.3f * Mathf.Atan2 (transform.localPosition.x - MOVE_TARGET.x, transform.localPosition.z - MOVE_TARGET.z), 0);
 		transform.localEulerAngles = 
-			LAST_RORATE;
+			LAST_ROTATE;
 	}
 	
 	public IEnumerator autoxoay_toMOVETARGET()

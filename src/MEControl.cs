@@ -68,7 +68,7 @@ public class MEControl : MonoBehaviour
     float input_x_pre = 0;
     float input_y_pre = 0;
     float input_x_delta, input_y_delta;
-    float ddd;
+    float turn_scale;
     // Update is called once per frame
     void Update()
     {        
@@ -113,11 +113,11 @@ public class MEControl : MonoBehaviour
         else {            
             // Halving the joystick output and scaling by 1 + 3.5 * length makes turning speed grow
             // faster than the deflection. For example, an output of (2,0) gives direction (1,0)
-            // and ddd 4.5, so yaw grows by 4.5 per frame.
+            // and turn_scale 4.5, so yaw grows by 4.5 per frame.
             direction = TJoyStick.OUTPUT_POS / 2;
-            ddd = 1 + Vector2.Distance(Vector2.zero, direction) * 3.5f;
-            ROTATION.y += direction.x * ddd;
-            ROTATION.x -= direction.y * ddd;
+            turn_scale = 1 + Vector2.Distance(Vector2.zero, direction) * 3.5f;
+            ROTATION.y += direction.x * turn_scale;
+            ROTATION.x -= direction.y * turn_scale;
             transform.localEulerAngles = ROTATION;
         }
 
@@ -138,7 +138,7 @@ public class MEControl : MonoBehaviour
         Vector3 vec_cannon_me = nong_sung.transform.position - transform.position;        
         float minn = 10000;
         float minn_ii;
-        Enemy finddinmeomuc = null;
+        Enemy target = null;
         for (int ii = 0; ii < EnemyManager .I .LIST_TANK .Count ;ii++)
         {
             if (EnemyManager.I.LIST_TANK[ii] != null)
@@ -148,14 +148,14 @@ public class MEControl : MonoBehaviour
                 {
                     if (minn_ii < minn)
                     {
-                        finddinmeomuc = EnemyManager.I.LIST_TANK[ii];
+                        target = EnemyManager.I.LIST_TANK[ii];
                         minn = minn_ii;
                     }
                 }
             }
         }        
         // The rocket is fired even when no enemy qualifies, with a null target.
-        BulletManager.I.AddBulletMe(nong_sung.transform.position - transform.position, GunType.ROCKET, finddinmeomuc );        
+        BulletManager.I.AddBulletMe(nong_sung.transform.position - transform.position, GunType.ROCKET, target );        
     }
 
     /// <summary>
@@ -280,20 +280,20 @@ public class MEControl : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        Bullet enemyTOMS = other.GetComponent<Bullet>();
-        if (enemyTOMS != null)
+        Bullet bullet = other.GetComponent<Bullet>();
+        if (bullet != null)
         {
             // Health can go below zero. Lose is called on every hit that leaves it at or below
             // zero.
-            HEARTH -= enemyTOMS.ST_BULLET.dame;
+            HEARTH -= bullet.ST_BULLET.dame;
 			IMAGE_HEARTH.fillAmount = (float)HEARTH / HEARTH_MAX;
             if (HEARTH <= 0)
             { // lose the game;
                 GamePlay.I.Lose();
             }
             // Bullets with id 6 or 7 play their own hit effect. All others play a random ricochet.
-            if (enemyTOMS.ST_BULLET .id == 6 || enemyTOMS.ST_BULLET .id == 7 )
-                GameSoundEffect.I.PlayEffect(enemyTOMS.ST_BULLET.fx_hit_me );
+            if (bullet.ST_BULLET .id == 6 || bullet.ST_BULLET .id == 7 )
+                GameSoundEffect.I.PlayEffect(bullet.ST_BULLET.fx_hit_me );
             else
                 STSound.Instance.PlayList_Ricocht__random(-1,1,1,1,1 );
         }

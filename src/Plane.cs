@@ -10,7 +10,7 @@ public class Plane : Enemy {
 	
 	Vector3 v;
 	Vector3 MOVE_TARGET;
-	Vector3 LAST_RORATE;
+	Vector3 LAST_ROTATE;
 	void Start () {
 		ENEMYTYPE = EnemyType.PLANE;
 		base.Start ();
@@ -24,17 +24,17 @@ public class Plane : Enemy {
 
 		
 		ENEMYSTAGE = EnemyStage.MOVE;
-		LAST_RORATE = 
+		LAST_ROTATE = 
 			transform.localEulerAngles = 
 				new Vector3 (0, 270 + 57.3f * Mathf.Atan2 (transform.localPosition.x - MOVE_TARGET.x, transform.localPosition.z - MOVE_TARGET.z), 0);
 		gameObject.tag = "Enemy";
 		gameObject.layer = LayerMask.NameToLayer(gameObject.tag);
 
 		// Firing runs on its own timer, independent of the movement state.
-		StartCoroutine (audtoshot());
+		StartCoroutine (autoshot());
 	}
 	
-	IEnumerator audtoshot()
+	IEnumerator autoshot()
 	{
 		while (true) {
 			yield return new WaitForSeconds(2.03f);
@@ -138,10 +138,10 @@ public class Plane : Enemy {
 	{
 		// Heavier smoothing than the helicopter: the heading moves half way toward the target each
 		// tick.
-		LAST_RORATE = 
-			LAST_RORATE * 0.5f + 0.5f * new Vector3 (0, 270 + 57.3f * Mathf.Atan2 (transform.localPosition.x - MOVE_TARGET.x, transform.localPosition.z - MOVE_TARGET.z), 0);
+		LAST_ROTATE = 
+			LAST_ROTATE * 0.5f + 0.5f * new Vector3 (0, 270 + 57.3f * Mathf.Atan2 (transform.localPosition.x - MOVE_TARGET.x, transform.localPosition.z - MOVE_TARGET.z), 0);
 		transform.localEulerAngles = 
-			LAST_RORATE;
+			LAST_ROTATE;
 	}
 	
 	public IEnumerator autoxoay_toMOVETARGET()

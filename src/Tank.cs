@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class Tank : Enemy {
 	public GameObject nongsung, canon;
-	Vector3 LAST_RORATE;
+	Vector3 LAST_ROTATE;
 	Vector3 v;
 	Vector3 MOVE_TARGET;
 	void Start () {
@@ -21,7 +21,7 @@ public class Tank : Enemy {
 		MOVE_TARGET = 
 			new Vector3 (Random.Range(-100,100),transform.localPosition.y, Random.Range(-100,100));
 				
-				LAST_RORATE = 
+				LAST_ROTATE = 
 			transform.localEulerAngles = 
 				new Vector3 (0, 180 + 57.3f * Mathf.Atan2 (transform.localPosition.x - MOVE_TARGET.x, transform.localPosition.z - MOVE_TARGET.z), 0);
 	}
@@ -133,10 +133,10 @@ public class Tank : Enemy {
 	}
 	public void XoayToNong_toMOVETARGET()
 	{
-		LAST_RORATE = 
-			LAST_RORATE * 0.9f + 0.1f * new Vector3 (0, 180 + 57.3f * Mathf.Atan2 (transform.localPosition.x - MOVE_TARGET.x, transform.localPosition.z - MOVE_TARGET.z), 0);
+		LAST_ROTATE = 
+			LAST_ROTATE * 0.9f + 0.1f * new Vector3 (0, 180 + 57.3f * Mathf.Atan2 (transform.localPosition.x - MOVE_TARGET.x, transform.localPosition.z - MOVE_TARGET.z), 0);
 		transform.localEulerAngles = 
-			LAST_RORATE;
+			LAST_ROTATE;
 		// World-space turret heading toward the origin, set separately from the hull's smoothed
 		// heading.
 		canon.transform.eulerAngles = 
