@@ -39,9 +39,8 @@ public class BulletManager : MonoBehaviour {
 
 		GameSoundEffect.I.PlayEffect(ST_BULLET.fx_start);
 
-        GameObject go = null;
             // The prefab is loaded from Resources/Bullet/ by the table's prefap name.
-            go = Instantiate(Resources.Load("Bullet/" + ST_BULLET.prefap)) as GameObject;
+            GameObject go = Instantiate(Resources.Load("Bullet/" + ST_BULLET.prefap)) as GameObject;
             go.transform.parent = this.transform;
             go.transform.position = MEControl.I.transform.position;
             go.tag = "Bullet0";
@@ -77,8 +76,7 @@ public class BulletManager : MonoBehaviour {
             enemy.ST_BULLET = st_bulletTable.getst_bulletByID(enemy.ST_ENEMY.bullet);
         }
 
-		GameObject go = null;
-		go = Instantiate(Resources.Load("Bullet/" + enemy.ST_BULLET.prefap)) as GameObject;
+		GameObject go = Instantiate(Resources.Load("Bullet/" + enemy.ST_BULLET.prefap)) as GameObject;
         go.transform.parent = this.transform;
         go.transform.position = globalpos;
 		go.transform.localScale = Vector3.one*enemy.ST_BULLET.scale;
@@ -93,14 +91,11 @@ public class BulletManager : MonoBehaviour {
 
         //tinh direction
         Vector3 v = MEControl.I.transform.position - globalpos;
-        // v is negated here and negated again in Init, so the bullet travels from globalpos toward
-        // the player.
-        v = -v;
         v.Normalize();
 
         // Non-mine, so its smoke is drawn at scale 5 instead of 15.
         b.IS_MINE = false;
-        b.Init(enemy.ST_ENEMY.bullet, -v);
+        b.Init(enemy.ST_ENEMY.bullet, v);
 
 	}
 
@@ -118,9 +113,8 @@ public class BulletManager : MonoBehaviour {
     /// </summary>
     /// <param name="bullet"></param>
     public void AddSmoke(Bullet bullet){
-    	GameObject go = null;
         // smoke_object needs an entry for every GunType value used as an index.
-        go = Instantiate(smoke_object[(int)bullet.gun_type]) as GameObject;
+        GameObject go = Instantiate(smoke_object[(int)bullet.gun_type]) as GameObject;
         go.transform.parent = this.transform;
         go.transform.localPosition = bullet.transform.localPosition;
         go.transform.localEulerAngles = bullet.transform.localEulerAngles;

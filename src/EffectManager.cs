@@ -48,6 +48,6 @@ public class EffectManager : MonoBehaviour {
 	IEnumerator autodelete(GameObject g,float timeout)
 	{
 		yield return new WaitForSeconds(timeout);
-		Destroy (g.gameObject);
+		Destroy (g);
 	}
 }

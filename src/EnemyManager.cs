@@ -137,7 +137,7 @@ public class EnemyManager : MonoBehaviour {
 				for (int i=0;i<winfo.number;i++)
 				{
 					// Units are scattered up to 100 units around the group centre.
-					Enemy go=(AddAEnemy(EN.prefap,vec_base+new Vector3(Random.Range(-100,100),0,Random.Range(-100,100)),EnemyType.SOILDER));
+					Enemy go=AddAEnemy(EN.prefap,vec_base+new Vector3(Random.Range(-100,100),0,Random.Range(-100,100)),EnemyType.SOILDER);
 					LIST_SOILDER.Add(go);
 				}
 			}
@@ -152,7 +152,7 @@ public class EnemyManager : MonoBehaviour {
 				st_enemy EN=st_enemyTable.getst_enemyByID(winfo.type);
 				for (int i=0;i<winfo.number;i++)
 				{
-					Enemy go=(AddAEnemy(EN.prefap,vec_base+new Vector3(Random.Range(-100,100),0,Random.Range(-100,100)),EnemyType.TANK));
+					Enemy go=AddAEnemy(EN.prefap,vec_base+new Vector3(Random.Range(-100,100),0,Random.Range(-100,100)),EnemyType.TANK);
 					LIST_TANK.Add(go);
 				}
 			}
@@ -165,7 +165,7 @@ public class EnemyManager : MonoBehaviour {
 				st_enemy EN=st_enemyTable.getst_enemyByID(winfo.type);
 				for (int i=0;i<winfo.number;i++)
 				{
-					Enemy go=(AddAEnemy(EN.prefap,vec_base+new Vector3(Random.Range(-500,500),Random.Range(30f,32f),Random.Range(-500,500)),EnemyType.HELOCOPTER));
+					Enemy go=AddAEnemy(EN.prefap,vec_base+new Vector3(Random.Range(-500,500),Random.Range(30f,32f),Random.Range(-500,500)),EnemyType.HELOCOPTER);
 					LIST_TANK.Add(go);
 				}
 			}
@@ -177,7 +177,7 @@ public class EnemyManager : MonoBehaviour {
 				st_enemy EN=st_enemyTable.getst_enemyByID(winfo.type);
 				for (int i=0;i<winfo.number;i++)
 				{
-					Enemy go=(AddAEnemy(EN.prefap,vec_base+new Vector3(Random.Range(-500,500),Random.Range(30f,32f),Random.Range(-500,500)),EnemyType.PLANE));
+					Enemy go=AddAEnemy(EN.prefap,vec_base+new Vector3(Random.Range(-500,500),Random.Range(30f,32f),Random.Range(-500,500)),EnemyType.PLANE);
 					LIST_TANK.Add(go);
 				}
 			}
@@ -191,7 +191,7 @@ public class EnemyManager : MonoBehaviour {
 	public Enemy AddAEnemy(string prefap,Vector3 pos,EnemyType type)
 	{
 		// Resources.Load must find Enemy/<prefap>, or the cast gives null.
-		GameObject go= (Instantiate(Resources.Load("Enemy/"+prefap)) as GameObject);
+		GameObject go= Instantiate(Resources.Load("Enemy/"+prefap)) as GameObject;
 		go.transform.parent = this.transform;
 		go.transform.localPosition = pos;
 		// Starts on the "none" tag and layer until OnCollisionEnter switches it to "Enemy" on

@@ -42,7 +42,7 @@ public class MEControl : MonoBehaviour
         ROTATION = transform.localEulerAngles;
         // Touch offsets are measured from this point. Integer division drops the half pixel on odd
         // screen sizes.
-        center = new Vector3(Screen.width / 2, Screen.height / 2);
+        center = new Vector2(Screen.width / 2, Screen.height / 2);
         center_v3 = new Vector3(Screen.width / 2, Screen.height / 2);
         TEXT_DAN.gameObject.SetActive(false);
         TEXT_TENLUA.text = GamePlay.STATIC_MISSION.num_rocket.ToString();
@@ -52,7 +52,7 @@ public class MEControl : MonoBehaviour
 	
 	public void UpdateHearth()
 	{
-		IMAGE_HEARTH.fillAmount = (float)HEARTH / HEARTH_MAX;
+		IMAGE_HEARTH.fillAmount = HEARTH / HEARTH_MAX;
 	}
     
     public void OnUsingTouch(BaseEventData eventData)
@@ -286,7 +286,7 @@ public class MEControl : MonoBehaviour
             // Health can go below zero. Lose is called on every hit that leaves it at or below
             // zero.
             HEARTH -= bullet.ST_BULLET.dame;
-			IMAGE_HEARTH.fillAmount = (float)HEARTH / HEARTH_MAX;
+			IMAGE_HEARTH.fillAmount = HEARTH / HEARTH_MAX;
             if (HEARTH <= 0)
             { // lose the game;
                 GamePlay.I.Lose();
