@@ -26,7 +26,7 @@ public class Enemy : MonoBehaviour {
 	/// <summary>
 	/// This default is read at construction. Init replaces it with the row for the real type.
 	/// </summary>
-	public st_enemy ST_ENEMY = st_enemyTable.getst_enemyByID(0);
+	public st_enemy ST_ENEMY = st_enemyTable.getst_enemyByID((int)EnemyType.SOILDER);
 
 	public EnemyStage ENEMYSTAGE;
 	public EnemyType ENEMYTYPE;
@@ -43,11 +43,11 @@ public class Enemy : MonoBehaviour {
 	}
 
 	public void Update () {
-		// Enemies that fall below y=-1000 are dropped from their list and destroyed. Id 0 goes to
-		// the soldier list, every other id to LIST_TANK.
+		// Enemies that fall below y=-1000 are dropped from their list and destroyed. Soldiers go
+		// from the soldier list, every other type from LIST_TANK.
 		if(this.transform.localPosition.y<-1000)
 		{
-			if(ST_ENEMY.id==0){
+			if(ST_ENEMY.id==(int)EnemyType.SOILDER){
 				EnemyManager.I.ReMoveSoilder(this);
 			}else{
 				EnemyManager.I.ReMoveTank(this);
@@ -139,7 +139,7 @@ public class Enemy : MonoBehaviour {
 			ENEMYSTAGE= EnemyStage.DIE;
 
 			ANIM.Play("die0");
-			if(ST_ENEMY.id==0){
+			if(ST_ENEMY.id==(int)EnemyType.SOILDER){
 				EnemyManager.I.ReMoveSoilder(this);
 				
 			}else{

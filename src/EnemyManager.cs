@@ -126,7 +126,7 @@ public class EnemyManager : MonoBehaviour {
 	{
 		switch (winfo.type)
 		{
-		case 0:// linh bo binh
+		case (int)EnemyType.SOILDER:// linh bo binh
 			{
 				// Any value works as an angle in radians because sin and cos repeat. The group
 				// centre lies on a circle of radius 890 around the origin.
@@ -145,7 +145,7 @@ public class EnemyManager : MonoBehaviour {
 
 
 			break;
-		case 1://xe tank
+		case (int)EnemyType.TANK://xe tank
 			{
 				float bienposrandom = Random.Range(0f,500f);
 				Vector3 vec_base = new Vector3(890 * Mathf.Cos(bienposrandom), 0, 890 * Mathf.Sin(bienposrandom));
@@ -157,8 +157,8 @@ public class EnemyManager : MonoBehaviour {
 				}
 			}
 			break;
-		// Type 2 spawns helicopters and type 3 spawns planes, further out and higher.
-		case 2:// trc thc
+		// Helicopters and planes spawn further out and higher.
+		case (int)EnemyType.HELOCOPTER:// trc thc
 			{
 				float bienposrandom = Random.Range(0f,500f);
 				Vector3 vec_base = new Vector3(2000 * Mathf.Cos(bienposrandom), 10, 2000 * Mathf.Sin(bienposrandom));
@@ -170,7 +170,7 @@ public class EnemyManager : MonoBehaviour {
 				}
 			}
 			break;
-		case 3://may bay
+		case (int)EnemyType.PLANE://may bay
 			{
 				float bienposrandom = Random.Range(0f,500f);
 				Vector3 vec_base = new Vector3(2500 * Mathf.Cos(bienposrandom), 40, 2500 * Mathf.Sin(bienposrandom));

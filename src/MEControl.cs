@@ -177,15 +177,15 @@ public class MEControl : MonoBehaviour
         switch (GUNTYPE)
         {
             case GunType.NOMRAL:
-                ST_BULLET = st_bulletTable.getst_bulletByID(0);
+                ST_BULLET = st_bulletTable.getst_bulletByID((int)GunType.NOMRAL);
                 current_gun_anim = current_gun_sprite.GetComponent<Animator>();
                 break;
             case GunType.DOUBLE:
-                ST_BULLET = st_bulletTable.getst_bulletByID(1);
+                ST_BULLET = st_bulletTable.getst_bulletByID((int)GunType.DOUBLE);
                 current_gun_anim = GUNS[(int)GUNTYPE].GetComponent<Animator>();
                 break;
             case GunType.CANON:
-                ST_BULLET = st_bulletTable.getst_bulletByID(2);
+                ST_BULLET = st_bulletTable.getst_bulletByID((int)GunType.CANON);
                 current_gun_anim = GUNS[(int)GUNTYPE].GetComponent<Animator>();
                 break;
          }
