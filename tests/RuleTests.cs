@@ -3,7 +3,7 @@ using MadLevelManager;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules and branches that the jobs rest on.</summary>
+/// <summary>The rules and branches that play rests on.</summary>
 public class RuleTests : GameTest
 {
 	static bool Star(int n) { return MadLevelProfile.GetLevelBoolean("Level 4", "star_" + n); }

@@ -3,8 +3,8 @@ using MadLevelManager;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job, driven as the player drives it.</summary>
-public class JobTests : GameTest
+/// <summary>One test for each thing the player does, driven as the player drives it.</summary>
+public class PlayTests : GameTest
 {
 	[Fact]
 	public void MainMenuPicksNormalPlayOrSurvival()
