@@ -286,7 +286,7 @@ public class MEControl : MonoBehaviour
             // Health can go below zero. Lose is called on every hit that leaves it at or below
             // zero.
             HEARTH -= bullet.ST_BULLET.dame;
-			IMAGE_HEARTH.fillAmount = HEARTH / HEARTH_MAX;
+			UpdateHearth();
             if (HEARTH <= 0)
             { // lose the game;
                 GamePlay.I.Lose();
